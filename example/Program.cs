@@ -58,7 +58,7 @@ public static class Host
             return;
         }
         else
-            foreach (var script in PlayerLoop.scene.SelectMany(g => g.components).OfType<MonoBehaviour>().ToList())
+            foreach (var script in PlayerLoop.scripts.ToList())
                 script.GetType().GetMethod(word[0])?.Invoke(script, null);
         Run();
     }

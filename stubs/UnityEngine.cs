@@ -247,7 +247,8 @@ namespace UnityEngine
 
         /// <summary>True while a level is to be loaded, a script to be started or a coroutine waits.</summary>
         public static bool busy => nextLevel != null || coroutines.Count > 0
-            || scene.SelectMany(g => g.components.OfType<MonoBehaviour>()).Any(m => !m.started && running(m));
+            || scripts.Any(m => !m.started && running(m));
+        public static IEnumerable<MonoBehaviour> scripts => scene.SelectMany(g => g.components.OfType<MonoBehaviour>());
         static bool running(MonoBehaviour m) => m.enabled && m.gameObject.activeInHierarchy;
 
         internal static void Step(Coroutine c)
@@ -261,10 +262,10 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.time += 1 / 60f;
-            var scripts = scene.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
-            foreach (var m in scripts.Where(m => !m.started))
+            var frameScripts = scripts.ToList();
+            foreach (var m in frameScripts.Where(m => !m.started))
                 if (running(m)) { m.started = true; m.Send("Start"); }
-            foreach (var m in scripts)
+            foreach (var m in frameScripts)
                 if (running(m)) m.Send("Update");
             foreach (var c in coroutines.Where(c => Time.time >= c.resume).ToList())
                 if (coroutines.Contains(c)) Step(c);
