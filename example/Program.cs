@@ -40,7 +40,7 @@ public static class Host
             Input.mousePosition = new Vector3(p[0], p[1], 0);
         }
         else if (word[0] == "escape")
-            Input.held = KeyCode.Escape;
+            Input.held = Input.down = KeyCode.Escape;
         else if (word[0] == "json")
         {
             try
@@ -61,6 +61,7 @@ public static class Host
             foreach (var script in PlayerLoop.scripts.ToList())
                 script.GetType().GetMethod(word[0])?.Invoke(script, null);
         Run();
+        Input.held = null;
     }
 
     public static void Build(string level)

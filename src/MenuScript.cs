@@ -75,7 +75,7 @@ public class MenuScript : MonoBehaviour {
     }
 	void Update () {
                 
-	if (Input.GetKey(KeyCode.Escape))
+	if (Input.GetKeyDown(KeyCode.Escape))
         {
             Application.Quit();
         }

@@ -190,10 +190,12 @@ namespace UnityEngine
 
     public static class Input
     {
-        public static KeyCode? held;
+        /// <summary>The key held down, and the key that went down this frame.</summary>
+        public static KeyCode? held, down;
         public static Touch[] touches = new Touch[0];
         public static Vector3 mousePosition;
         public static bool GetKey(KeyCode key) => held == key;
+        public static bool GetKeyDown(KeyCode key) => down == key;
         public static int touchCount => touches.Length;
         public static Touch GetTouch(int index) => touches[index];
     }
@@ -285,7 +287,7 @@ namespace UnityEngine
                 }
             touching = now;
 
-            Input.held = null;
+            Input.down = null;
             Input.touches = new Touch[0];
             if (nextLevel == null) return;
             scene.Clear();

@@ -89,6 +89,7 @@ public class GameTests
         Assert.NotSame(game, GameObject.Find("Game").GetComponent<MainGame>());
         Host.Do("escape");
         Assert.Equal(0, Application.loadedLevel);
+        Assert.False(PlayerLoop.quit);
     }
 
     [Fact]
