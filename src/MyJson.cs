@@ -43,24 +43,24 @@ public class MyJson
             if (data.ObjectList != null 
                     && data.ObjectList.Count == 1)
             {
-                JsonData p1 = data.ObjectList[0].Value;
+                JsonData value = data.ObjectList[0].Value;
                 
-                if (p1.GetJsonType() == JsonType.Array)
+                if (value.GetJsonType() == JsonType.Array)
                 {
-                    return p1;
+                    return value;
                 }
                 else
                 {
-                    List<ErrorProperty> p = new List<ErrorProperty>();
+                    List<ErrorProperty> properties = new List<ErrorProperty>();
                     for (int i = 0; i < data.ObjectList.Count; ++i)
                     {
-                        p.Add(new ErrorProperty()
+                        properties.Add(new ErrorProperty()
                         {
                             Key = data.ObjectList[i].Key,
                             Value = data.ObjectList[i].Value
                         });
                     }
-                    return new ErrorObject(p);
+                    return new ErrorObject(properties);
                 }
                 
             }
@@ -68,15 +68,15 @@ public class MyJson
                     && data.ObjectList.Count > 1)
             {
                 
-                List<ErrorProperty> p = new List<ErrorProperty>();
+                List<ErrorProperty> properties = new List<ErrorProperty>();
                 for (int i = 0; i < data.ObjectList.Count; ++i)
                 {
-                    p.Add(new ErrorProperty() {
+                    properties.Add(new ErrorProperty() {
                        Key = data.ObjectList[i].Key,
                        Value = data.ObjectList[i].Value 
                     });
                 }
-                return new ErrorObject(p);
+                return new ErrorObject(properties);
             }
         }
 
@@ -92,8 +92,7 @@ public class MyJson
     {
         try
         {
-            T obj = JsonMapper.ToObject<T>(content);
-            return obj;
+            return JsonMapper.ToObject<T>(content);
         }
         catch
         {
