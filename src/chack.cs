@@ -8,20 +8,17 @@ public class chack : MonoBehaviour {
    bool count = true;
    public void Start()
    {
-       GameObject con = GameObject.Find("Container");
+       GameObject container = GameObject.Find("Container");
        // Flattened to z = 0 so the distance test below works in the xy plane only.
        rigidbody.position = new Vector3(rigidbody.position.x, rigidbody.position.y, 0);
-       Vector3 pos2;
-       pos2 = transform.position;
+       Vector3 position = transform.position;
        
-       foreach(Transform trans in con.transform)
+       foreach(Transform trans in container.transform)
        {
-         Transform trans2 = trans;
+         trans.position = new Vector3(trans.position.x, trans.position.y, 0);
+         position.z = 0f;
          
-         trans2.position = new Vector3(trans2.position.x, trans2.position.y, 0);
-         pos2.z = 0f;
-         
-         float d = (trans2.position - pos2).sqrMagnitude;
+         float d = (trans.position - position).sqrMagnitude;
            
          // The lower bound skips this bubble itself; 0.03 is squared, so centres within about 0.17
          // units count.
@@ -43,7 +40,7 @@ public class chack : MonoBehaviour {
              particle.GetComponent<ParticleAnimator>().colorAnimation = col;
              
              // will release the particles at the Boll position
-             Object x = Instantiate(particle, this.transform.position, this.transform.rotation);
+             Instantiate(particle, this.transform.position, this.transform.rotation);
              // Only the first match counts this bubble and destroys it; a bubble with no match is
              // kept.
              if (count == true)
