@@ -35,9 +35,9 @@ public class MenuScript : MonoBehaviour {
         // MainGame.Start later reads the interstitial ID chosen above.
         SA_Singleton<AndroidAdMobController>.instance.Init(MY_BANNERS_AD_UNIT_ID);
 
-        GoogleMobileAdBanner b = SA_Singleton<AndroidAdMobController>.instance.CreateAdBanner(TextAnchor.UpperCenter,
+        GoogleMobileAdBanner banner = SA_Singleton<AndroidAdMobController>.instance.CreateAdBanner(TextAnchor.UpperCenter,
                                                                 GADBannerSize.BANNER);
-        b.Show();
+        banner.Show();
 	}
     /// <summary>
     /// These handlers only record the latest ad event name in eventString.
