@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ballsound : MonoBehaviour {
     public AudioClip collisionSound;
-    byte play;
+    byte played;
     public static bool volumeUp = false;
     void Start()
     {
@@ -13,12 +13,12 @@ public class ballsound : MonoBehaviour {
     /// </summary>
     void OnCollisionEnter()
     {
-        if (volumeUp) play = 0;
+        if (volumeUp) played = 0;
         audio.clip = collisionSound;
-        if (play == 1) { audio.volume = 0.4f; }
-        else if (play == 2) { audio.volume = 0.2f; }
-        else if (play == 0) { audio.volume = 0.7f; }
-        else { play = 5; }
-        if (!audio.isPlaying && play <= 2) { play++; audio.Play(); }
+        if (played == 1) { audio.volume = 0.4f; }
+        else if (played == 2) { audio.volume = 0.2f; }
+        else if (played == 0) { audio.volume = 0.7f; }
+        else { played = 5; }
+        if (!audio.isPlaying && played <= 2) { played++; audio.Play(); }
     }
 }
